@@ -190,6 +190,8 @@ public class TGUI : MonoBehaviour
             return;
         }
 
+        state = newState;
+
         if (DebugMode)
         {
             Debug.Log (name + ": " + "Change state to '" + newState + "'");
@@ -205,20 +207,24 @@ public class TGUI : MonoBehaviour
     public void SetSoundOff()
     {
         SoundPlayer.Instance.enabled = false;
+        TPlayerSettings.SetSound(false);
     }
 
     public void SetMusicOff()
     {
         MusicPlayer.Instance.enabled = false;
+        TPlayerSettings.SetMusic(false);
     }
 
     public void SetSoundOn()
     {
         SoundPlayer.Instance.enabled = true;
+        TPlayerSettings.SetSound(true);
     }
 
     public void SetMusicOn()
     {
         MusicPlayer.Instance.enabled = true;
+        TPlayerSettings.SetMusic(true);
     }
 }

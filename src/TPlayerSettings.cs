@@ -39,7 +39,7 @@ public class TPlayerSettings : MonoBehaviour
 		// Sound and music default to on (1), the best score to 0.
 		SoundStatus = (PlayerPrefs.GetInt("Sound", 1) == 1);
 		MusicStatus = (PlayerPrefs.GetInt("Music", 1) == 1);
-		MaxScores = PlayerPrefs.GetInt("Scores", 0);
+		MaxScores = PlayerPrefs.GetInt("scores", 0);
 	}
 
     public static void SetSound(bool value)
@@ -78,7 +78,7 @@ public class TPlayerSettings : MonoBehaviour
 
     void SetMaxScores(int scores)
     {
-        PlayerPrefs.SetInt("Scores", scores);
+        PlayerPrefs.SetInt("scores", scores);
         PlayerPrefs.Save();
     }
 }
