@@ -11,6 +11,10 @@ public class GameMechanics : MonoBehaviour {
 		TEventManager.Instance.OnGameSessionPause += HandleOnGameSessionPause;
 		TEventManager.Instance.OnGameSessionResume += HandleOnGameSessionResume;
 		TEventManager.Instance.OnGameSessionEnd += HandleOnGameSessionEnd;
+
+		// A level reloaded by Restart loads under the GameUI screen, with no session start event.
+		if (TGUI.Instance.State == "GameUI")
+			HandleOnGameSessionStart ();
 	}
 
 	/// <summary>
