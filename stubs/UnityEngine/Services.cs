@@ -91,7 +91,6 @@ namespace UnityEngine
 		public string state;
 
 		public void SetBool(string name, bool value) { flags[name] = value; }
-		public bool GetBool(string name) { return flags.TryGetValue(name, out bool value) && value; }
 		public void Play(string stateName) { state = stateName; }
 	}
 
