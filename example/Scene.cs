@@ -157,6 +157,8 @@ public static class Scene
 		// stretch is moved 80 ahead of that start: 20 to 120 ahead of the runner.
 		rows.ZOffset = -80f;
 		rows.GenerateDistance = 60f;
+		// Each stretch clears the rows further than this from the runner, behind it or ahead.
+		rows.DestroyDistance = 150f;
 
 		GameMechanics mechanics = new GameObject("Game").AddComponent<GameMechanics>();
 		mechanics.Push = pusher;

@@ -139,6 +139,13 @@ public class AdMobBanner : MonoBehaviour
 
         interstitial = new InterstitialAd(adUnitId);
 
+        // One handler for each interstitial, however often it is shown.
+        interstitial.AdClosed += delegate(object sender, EventArgs e)
+        {
+            // Reloading creates a new interstitial, because a shown one is not reused.
+            RequestInterstitialBanner();
+        };
+
         AdRequest request = GetRequest();
 
         // Load the interstitial with the request.
@@ -159,8 +166,7 @@ public class AdMobBanner : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call adds another AdClosed handler to the same interstitial, so one close can trigger
-    /// several reloads.
+    /// Shows the loaded interstitial; closing it loads the next one.
     /// </summary>
     public void ShowInterstitialBanner()
     {
@@ -170,12 +176,6 @@ public class AdMobBanner : MonoBehaviour
             {
                 interstitial.Show();
             }
-
-            interstitial.AdClosed += delegate(object sender, EventArgs e)
-            {
-                // Reloading creates a new interstitial, because a shown one is not reused.
-                RequestInterstitialBanner();
-            };
         }
     }
 }

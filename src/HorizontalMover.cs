@@ -21,8 +21,11 @@ public class HorizontalMover : MonoBehaviour {
 			// Adds only the x difference, so the height set by Jumper is kept.
 			transform.position += new Vector3 (Mathf.Lerp (old_x, new_x, t), transform.position.y, transform.position.z) - transform.position;
 			t += Time.deltaTime * Speed;
-			if (t > 1f)
+			if (t > 1f) {
+				// t passes 1 between frames, so the move ends on the lane itself.
+				transform.position += new Vector3 (new_x, transform.position.y, transform.position.z) - transform.position;
 				move = false;
+			}
 		}
 	}
 

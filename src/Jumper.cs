@@ -30,6 +30,8 @@ public class Jumper : MonoBehaviour {
 				}
 			} else {
 				if(t > 1f) {
+					// t passes 1 between frames, so the landing is set at the take-off height.
+					transform.position += new Vector3 (transform.position.x, new_y, transform.position.z) - transform.position;
 					Anim.SetBool("Jump", false);
 					jump = false;
 				}

@@ -88,6 +88,7 @@ public class ObjectGenerator : MonoBehaviour {
 			if(BonusesStoreObject) {
 				obj.transform.parent = BonusesStoreObject;
 			}
+			generated.Add (obj);
 			return SpawnEnum.Bonus;
 		}
 		return SpawnEnum.None;
@@ -99,6 +100,7 @@ public class ObjectGenerator : MonoBehaviour {
 			if(ObstaclesStoreObject) {
 				obj.transform.parent = ObstaclesStoreObject;
 			}
+			generated.Add (obj);
 			return SpawnEnum.Obstacle;
 		}
 		return SpawnEnum.None;
@@ -139,7 +141,8 @@ public class ObjectGenerator : MonoBehaviour {
 
 	void Clear () {
 		for (int i = 0; i < generated.Count; i ++) {
-			if(Vector3.Distance(transform.position, generated[i].transform.position) > DestroyDistance) {
+			// A picked-up bonus is already destroyed and only leaves the list.
+			if(!generated[i] || Vector3.Distance(transform.position, generated[i].transform.position) > DestroyDistance) {
 				Destroy(generated[i]);
 				generated.RemoveAt(i);
 				i --;

@@ -19,8 +19,7 @@ public class Pusher : MonoBehaviour {
 		Vector3 delta = Vector3.forward * Speed * Time.deltaTime;
 		transform.position += delta;
 		if (InGame) {
-			// Adds the squared step, not its length: Speed 10 with a 0.02 s step adds 0.04.
-			Distance += delta.sqrMagnitude;
+			Distance += delta.magnitude;
 
 			// Speed ramps only while InGame; an obstacle hit resets it to StartSpeed.
 			Speed += SpeedIncreace * Time.deltaTime;

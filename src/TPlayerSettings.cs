@@ -69,7 +69,7 @@ public class TPlayerSettings : MonoBehaviour
 
     public static void SetScores(int scores)
     {
-        // Only a higher score is saved; MaxScores in memory stays unchanged after saving.
+        // Only a higher score is saved, and MaxScores keeps the saved best.
         if (scores > instance.MaxScores)
         {
             instance.SetMaxScores(scores);
@@ -78,6 +78,7 @@ public class TPlayerSettings : MonoBehaviour
 
     void SetMaxScores(int scores)
     {
+        MaxScores = scores;
         PlayerPrefs.SetInt("scores", scores);
         PlayerPrefs.Save();
     }

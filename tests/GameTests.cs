@@ -123,7 +123,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void RowsAppearAheadInTheThreeLanesAndChancesRiseEachStretch()
+	public void RowsAppearAheadInTheThreeLanesChancesRiseEachStretchAndFarRowsGo()
 	{
 		Play();
 		ObjectGenerator rows = Runner<ObjectGenerator>();
@@ -134,6 +134,9 @@ public class GameTests
 		Assert.All(spawned, s => Assert.True(s.position.z > At.z && s.position.z % 10f == 0f));
 		Assert.Equal(bonus + rows.BonusChanceChange, rows.BonusChance);
 		Assert.Equal(obstacle + rows.ObstacleCnanceChange, rows.ObstacleChance);
+		Scene.Runner.transform.position += new Vector3(0f, 0f, 1000f);
+		Host.Step();
+		Assert.All(spawned, s => Assert.False(s));
 	}
 
 	[Theory]
@@ -161,6 +164,9 @@ public class GameTests
 	public void KeysAndSwipesChangeLaneAndJumpOneJumpAtATime()
 	{
 		Play();
+		// Steps that pass the end of a lane change or a jump between frames.
+		Runner<HorizontalMover>().Speed = 6f;
+		Runner<Jumper>().Speed = 3f;
 		Scene.Command("LeftArrow");
 		Host.Run(0.2f);
 		Assert.Equal(-2.5f, At.x);
@@ -437,5 +443,8 @@ public class GameTests
 		Scene.Command("TGUI.SetMusicOff");
 		Assert.False(music);
 		Assert.Contains("Music=0", File.ReadAllLines(prefs));
+		TPlayerSettings.SetScores(20);
+		TPlayerSettings.SetScores(15);
+		Assert.Contains("scores=20", File.ReadAllLines(prefs));
 	}
 }
